@@ -240,7 +240,7 @@ public class NormalRun : BaseWindow
     }
 
     [AddListenerEvent]
-    private void SetWaterHighLightState(bool isOn)
+    public void SetWaterHighLightState(bool isOn)
     {
         // The coroutine's first step runs inside StartCoroutine, before this assignment. So it
         // stops the previous water blink, not itself.
@@ -251,7 +251,7 @@ public class NormalRun : BaseWindow
     }
 
     [AddListenerEvent]
-    private void SetGasHighLightState(bool isOn)
+    public void SetGasHighLightState(bool isOn)
     {
         // Turning gas on hides the water button first, so only one step is offered at a time.
         if (isOn)

@@ -21,7 +21,7 @@ public class NormalRunSceneComponent : SceneComponent
         ListenerFrameComponent.Instance.normalRun.SetGasHighLightState(true);
     }
     [AddListenerEvent]
-    private void EnterGasStep()
+    public void EnterGasStep()
     {
         DisplayEntity(true, "tx2");
         GetEntity<ParticleSystem>("tx2_1").Play();
@@ -51,7 +51,7 @@ public class NormalRunSceneComponent : SceneComponent
         });
     }
     [AddListenerEvent]
-    private void EnterWaterStep()
+    public void EnterWaterStep()
     {
         DisplayEntity(true, "tx1");
         // Each animator starts its own named state, so the state names must exist on those
@@ -66,7 +66,7 @@ public class NormalRunSceneComponent : SceneComponent
     }
 
     [AddListenerEvent]
-    private void OnEnd()
+    public void OnEnd()
     {
         DisplayEntity(true, "TypeOfModelB", "TypeOfModelBTarget", "LHC_chjA");
         DisplayEntity(false, "TypeOfModelA", "tx1", "tx2", "tx3", "tx4", "tx5", "tx6");
