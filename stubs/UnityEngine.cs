@@ -48,8 +48,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
 
-        public T GetComponent<T>() => gameObject.GetComponent<T>();
-
         /// <summary>This object's components of type T and those of every object below it.</summary>
         public T[] GetComponentsInChildren<T>(bool includeInactive) =>
             includeInactive || gameObject.activeInHierarchy

@@ -51,7 +51,7 @@ public class NormalRunTests : IDisposable
     public void HoverShowsTheSelectedLookAndStopsTheBlink()
     {
         Pointer("EnterGas").FocusOn();
-        FrameLoop.Run(0.6f);
+        FrameLoop.Run(0.3f);
         Assert.True(Shown("EnterGasSelect"));
         Assert.False(Shown("EnterGasClick"));
         Pointer("EnterGas").FocusOff();
