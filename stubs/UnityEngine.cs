@@ -65,9 +65,8 @@ namespace UnityEngine
             get => _parent;
             set
             {
-                _parent?.children.Remove(this);
                 _parent = value;
-                value?.children.Add(this);
+                value.children.Add(this);
             }
         }
     }
