@@ -247,7 +247,12 @@ public class NormalRun : BaseWindow
         waterHotCoroutine = StartCoroutine(SetWaterHotHighLightTask(isOn));
         // The water button is visible only while its blink is on.
         DisPlayObj(isOn, _enterWaterPressableButtonHoloLens2.gameObject);
-        SetGasHotHighLightTask(false);
+        // Turning water on stops the gas blink. Turning it off leaves the gas blink that
+        // SetGasHighLightState has just started.
+        if (isOn)
+        {
+            gasHotCoroutine = StartCoroutine(SetGasHotHighLightTask(false));
+        }
     }
 
     [AddListenerEvent]
