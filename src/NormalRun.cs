@@ -233,7 +233,7 @@ public class NormalRun : BaseWindow
     }
     #endregion
 
-    private void StartSs()
+    private void StartHotHighLights()
     {
         waterHotCoroutine = StartCoroutine(SetWaterHotHighLightTask(true));
         gasHotCoroutine = StartCoroutine(SetGasHotHighLightTask(true));
